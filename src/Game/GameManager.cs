@@ -20,5 +20,13 @@ namespace GARSALIX.TerrifyingTrip2.Game
         {
             instance = this;
         }
+
+        /// <summary>
+        /// The cursor follows the mouse, so held weapons aim and fire at it.
+        /// </summary>
+        private void Update()
+        {
+            CursorTransform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using GARSALIX.TerrifyingTrip2.BattleSystem;
 using GARSALIX.TerrifyingTrip2.WeaponSystem;
 using TMPro;
 using UnityEngine;

@@ -17,6 +17,8 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
 
         public bool IsHanded { get; set; } = false;
 
+        public int Ammo => _ammo;
+
         /// <summary>
         /// Passes itself to the collector, which forwards it to the weapon controller.
         /// </summary>

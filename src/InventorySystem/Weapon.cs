@@ -374,6 +374,22 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
             return Quaternion.AngleAxis(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + Random.Range(-spread, spread), Vector3.forward);
         }
 
+        /// <summary>
+        /// Takes a pickup of this weapon's own kind of ammo while the reserve is below its cap, and
+        /// fills the reserve up to that cap at most.
+        /// </summary>
+        public bool CollectAmmo(AmmoBase ammo)
+        {
+            if (ammo.GetType() != _ammoPrefab.GetType() || TotalAmmo >= _maxTotalAmmo)
+            {
+                return false;
+            }
+
+            TotalAmmo = Mathf.Min(TotalAmmo + ammo.Ammo, _maxTotalAmmo);
+
+            return true;
+        }
+
         public Texture GetHudImage()
         {
             return _hudImage;

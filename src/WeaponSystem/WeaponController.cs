@@ -21,9 +21,8 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
 
         public void SwitchWeapon(int changer)
         {
-            // Compares the current index with the step direction (-1 or 1), so being in slot 1
-            // makes a forward step do nothing, and slot 0 never blocks a step.
-            if (_weaponIndex == changer)
+            // Only a step of zero leaves the selection as it is.
+            if (changer == 0)
             {
                 return;
             }
@@ -116,9 +115,22 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
             weapon.SetToHand();
         }
 
+        /// <summary>
+        /// The rounds go to the first weapon in hand, each slot's second weapon right after it,
+        /// that takes them; a pickup that no weapon takes stays on the ground.
+        /// </summary>
         public void CollectAmmo(AmmoBase ammo)
         {
-            
+            foreach (Weapon weapon in _weapons)
+            {
+                if (weapon && (weapon.CollectAmmo(ammo) || weapon.SecondWeapon && weapon.SecondWeapon.CollectAmmo(ammo)))
+                {
+                    ammo.IsHanded = true;
+                    Destroy(ammo.gameObject);
+
+                    return;
+                }
+            }
         }
 
         /// <summary>

@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine: a 2D vector.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A point or direction in the plane; converts to and from Vector3.
+    /// </summary>
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero => new Vector2(0, 0);
+
+        public float magnitude => MathF.Sqrt(x * x + y * y);
+
+        public Vector2 normalized => magnitude > 0.00001f ? this * (1 / magnitude) : zero;
+
+        public static float Distance(Vector2 a, Vector2 b)
+        {
+            return new Vector2(a.x - b.x, a.y - b.y).magnitude;
+        }
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+    }
+}
