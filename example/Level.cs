@@ -81,10 +81,10 @@ namespace GARSALIX.TerrifyingTrip2.Example
             level.Shotgun = Weapon("Shotgun", 3, 0, Prefab<Ammo12mm>("12mm", "ProjectilePrefab", Projectile<Projectile>("Pellet", 0.1f, "IsExploding", true)),
                 "SlotIndex", 1, "CurrentAmmo", 6, "TotalAmmo", 12, "_maxMagazineAmmo", 6, "_maxTotalAmmo", 24, "ShootingDelay", 0.6f,
                 "_projectilesPerShot", 6, "_spread", 15, "_distance", 6, "AmmoPerReload", 1, "ReloadingDelay", 0.4f);
-            level.Uzi = Weapon("Uzi", 0, 4, uziAmmo, "SlotIndex", 2, "CurrentAmmo", 30, "TotalAmmo", 60, "_maxMagazineAmmo", 30, "_maxTotalAmmo", 90,
-                "ShootingDelay", 0.1f, "_damage", 6, "_spread", 5, "IsTwoHanded", true);
-            level.SecondUzi = Weapon("Uzi", 0, -4, uziAmmo, "SlotIndex", 2, "CurrentAmmo", 30, "TotalAmmo", 60, "_maxMagazineAmmo", 30, "_maxTotalAmmo", 90,
-                "ShootingDelay", 0.1f, "_damage", 6, "_spread", 5, "IsTwoHanded", true);
+            object[] uzi = { "SlotIndex", 2, "CurrentAmmo", 30, "TotalAmmo", 60, "_maxMagazineAmmo", 30, "_maxTotalAmmo", 90,
+                "ShootingDelay", 0.1f, "_damage", 6, "_spread", 5, "IsTwoHanded", true };
+            level.Uzi = Weapon("Uzi", 0, 4, uziAmmo, uzi);
+            level.SecondUzi = Weapon("Uzi", 0, -4, uziAmmo, uzi);
             level.Flamethrower = Weapon("Flamethrower", -4, 0, Prefab<AmmoGasCylinder>("Gas cylinder", "ProjectilePrefab",
                 Projectile<Flame>("Flame", 0.5f, "_scaleSpeed", 1, "_rotationSpeed", 180)),
                 "SlotIndex", 3, "CurrentAmmo", 50, "TotalAmmo", 100, "_maxMagazineAmmo", 50, "_maxTotalAmmo", 200, "ShootingDelay", 0.05f,
