@@ -75,6 +75,18 @@ namespace GARSALIX.TerrifyingTrip2.Tests
             Engine.Run(1);
             Assert.Equal(3, _level.Shotgun.CurrentAmmo);
             Assert.Equal(11, _level.Shotgun.TotalAmmo);
+
+            // A reserve that runs out ends the reload; new shells wait for the next R.
+            Level.Set(_level.Shotgun, "TotalAmmo", 1);
+            Press(KeyCode.R);
+            Engine.Run(1);
+            Touch(_level.Ammo12mm.transform.position);
+            Engine.Run(1);
+            Assert.Equal(4, _level.Shotgun.CurrentAmmo);
+            Press(KeyCode.R);
+            Engine.Run(1.5f);
+            Assert.Equal(6, _level.Shotgun.CurrentAmmo);
+            Assert.Equal(6, _level.Shotgun.TotalAmmo);
         }
 
         [Fact]
@@ -107,6 +119,17 @@ namespace GARSALIX.TerrifyingTrip2.Tests
             Input.SetAxis("Mouse ScrollWheel", -1);
             Engine.Run(Time.deltaTime);
             Assert.Equal(1, _level.WeaponController.CurrentWeapon.SlotIndex);
+        }
+
+        [Fact]
+        public void WithEmptyHandsSwitchingDoesNothingAndTheFirstWeaponGoesToItsSlot()
+        {
+            Object.Destroy(_level.Pistol.gameObject);
+            Level.Set(_level.WeaponController, "_weapons", new Weapon[8]);
+
+            Press(KeyCode.E);
+            Touch(_level.Shotgun.transform.position);
+            Assert.Same(_level.Shotgun, _level.WeaponController.CurrentWeapon);
         }
 
         [Fact]

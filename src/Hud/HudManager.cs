@@ -75,7 +75,7 @@ namespace GARSALIX.TerrifyingTrip2.Hud
             // second weapon the line shows the current weapon only.
             string secondWeaponAmmo = secondWeapon ? $" {secondWeapon.CurrentAmmo} / {secondWeapon.TotalAmmo}" : "";
 
-            _ammoText.text = $"{currentWeapon.CurrentAmmo} / {currentWeapon.TotalAmmo}{secondWeaponAmmo}";
+            _ammoText.text = $"{currentWeapon?.CurrentAmmo} / {currentWeapon?.TotalAmmo}{secondWeaponAmmo}";
         }
     }
 }

@@ -50,11 +50,12 @@ namespace GARSALIX.TerrifyingTrip2.InputSystem
                 Health -= _demage;
             }
 
-            // On death, health is clamped to zero, the lying sprite is shown, weapon use is turned
-            // off, and the previous scene is loaded after the death delay.
+            // On death, health is clamped to zero, the player stops, the lying sprite is shown,
+            // weapon use is turned off, and the previous scene is loaded after the death delay.
             if (Health <= 0)
             {
                 Health = 0;
+                _rigidbodyComponent.velocity = Vector2.zero;
                 _spriteRendererComponent.sprite = _lyingSprite;
                 StopAllCoroutines();
                 _weaponController.enabled = false;

@@ -117,9 +117,11 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
                 StartShooting();
             }
 
-            // Clearing the flag lets firing resume straight away after reselection; the second
+            // Deactivating stops the shooting and reloading coroutines, so clearing the flag and
+            // the reload handle lets both resume straight away after reselection; the second
             // weapon is hidden together with this one.
             _isShooting = false;
+            _reloadingCoroutine = null;
             gameObject.SetActive(false);
             SecondWeapon?.Unselect();
         }
@@ -140,8 +142,8 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
             // asked to fire.
             SecondWeapon?.Shooting();
 
-            // Pressing fire cancels any reload that is in progress.
-            if (_reloadingCoroutine  is not null)
+            // Pressing fire with rounds in the magazine cancels any reload that is in progress.
+            if (CurrentAmmo > 0 && _reloadingCoroutine  is not null)
             {
                 StopCoroutine(_reloadingCoroutine);
                 _reloadingCoroutine = null;
@@ -242,7 +244,7 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
 
         /// <summary>
         /// The second weapon is asked to reload first; this weapon does nothing if it is already
-        /// reloading or full.
+        /// reloading or full, or if its reserve is empty.
         /// </summary>
         public void StartReloading()
         {
@@ -252,12 +254,18 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
             {
                 return;
             }
-            else if (CurrentAmmo == 0 && !SecondWeapon)
+            else if (TotalAmmo == 0)
             {
-                _reloadAudioSourceComponent.PlayOneShot(_cannotReloadSound);
+                // With an empty reserve there is nothing to reload; only a single weapon plays the
+                // sound.
+                if (!SecondWeapon)
+                {
+                    _reloadAudioSourceComponent.PlayOneShot(_cannotReloadSound);
+                }
+
+                return;
             }
 
-            // A reload starts even with an empty reserve; it then adds zero rounds.
             _reloadingCoroutine = StartCoroutine(StartReloadingCoroutine());
         }
 
@@ -311,11 +319,11 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
                 ammoToStock = Mathf.Min(TotalAmmo, _maxMagazineAmmo - CurrentAmmo, AmmoPerReload);
                 CurrentAmmo += ammoToStock;
 
-                if (CurrentAmmo < _maxMagazineAmmo)
+                if (CurrentAmmo < _maxMagazineAmmo && (_infinityAmmo || ammoToStock < TotalAmmo))
                 {
-                    // Adds another step until the magazine is full. The new coroutine is not
-                    // stored, so _reloadingCoroutine keeps the finished handle, and StopCoroutine
-                    // on it does not stop this chain.
+                    // Adds another step until the magazine is full or the reserve runs out. The
+                    // new coroutine is not stored, so _reloadingCoroutine keeps the finished
+                    // handle, and StopCoroutine on it does not stop this chain.
                     StartCoroutine(ReloadingCoroutine());
                 }
                 else

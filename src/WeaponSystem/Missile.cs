@@ -14,6 +14,14 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
 
         protected override void Destroy(GameObject gameObject)
         {
+            // Destroying waits for the end of the frame, so a hit and the range check, or several
+            // hits in one step, can each get here; only the first one explodes.
+            if (!enabled)
+            {
+                return;
+            }
+
+            enabled = false;
             Explosion explosion = Instantiate(_explosionPrefab, transform.position, Quaternion.identity);
 
             // Power and radius are set right after spawning, before the explosion's own Start runs

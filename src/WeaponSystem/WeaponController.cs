@@ -21,8 +21,9 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
 
         public void SwitchWeapon(int changer)
         {
-            // Only a step of zero leaves the selection as it is.
-            if (changer == 0)
+            // A step of zero, or empty hands before any weapon is collected, leaves the selection
+            // as it is.
+            if (changer == 0 || !_weapons[_weaponIndex])
             {
                 return;
             }
@@ -88,7 +89,7 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
 
             // The weapon in hand is unselected before the index moves, so its HUD image, audio and
             // active state are reset before the new one takes over.
-            handWeapon.Unselect();
+            handWeapon?.Unselect();
             _weaponIndex = weapon.SlotIndex;
 
             if (otherHandWeapon)
