@@ -77,9 +77,9 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
             }
         }
 
-        public void PickUp(CollectorController collerctorControllerController)
+        public void PickUp(CollectorController collectorController)
         {
-            collerctorControllerController.CollectWeapon(this);
+            collectorController.CollectWeapon(this);
             _PickUpAudioSourceComponent.PlayOneShot(_pickUpSound);
         }
 
