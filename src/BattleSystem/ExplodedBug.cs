@@ -18,8 +18,8 @@ namespace GARSALIX.TerrifyingTrip2.BattleSystem
         {
             foreach(Rigidbody2D rb in _childRigidbodyComponents)
             {
-                Vector2 force = (Vector2)(rb.transform.position - GameManager.instance.PlayerTransform.position);
-                float distance = Vector2.Distance((Vector2)rb.transform.position, (Vector2)GameManager.instance.PlayerTransform.position);
+                Vector2 force = rb.transform.position - GameManager.instance.PlayerTransform.position;
+                float distance = Vector2.Distance(rb.transform.position, GameManager.instance.PlayerTransform.position);
                 // Force grows with the offset length but shrinks with distance, so with distance 1
                 // and _explodingDistance 3 the push is 2 times _fragmentationForce; beyond 3 there
                 // is no push.

@@ -17,8 +17,7 @@ namespace GARSALIX.TerrifyingTrip2.BattleSystem
         {
             foreach (Rigidbody2D rb in _childRigidbodyComponents)
             {
-                Vector2 force = (Vector2)(rb.transform.position - GameManager.instance.PlayerTransform.position);
-                float distance = Vector2.Distance((Vector2)rb.transform.position, (Vector2)GameManager.instance.PlayerTransform.position);
+                Vector2 force = rb.transform.position - GameManager.instance.PlayerTransform.position;
                 // The impulse scales with the raw offset, so a piece twice as far from the player
                 // is pushed twice as hard.
                 rb.AddForce(force * _fragmentationForce, ForceMode2D.Impulse);

@@ -203,7 +203,7 @@ namespace GARSALIX.TerrifyingTrip2.InputSystem
         {
             // Rounds to the nearest multiple of the step; for example, 100 degrees with a step of
             // 45 gives 90.
-            return System.Convert.ToSingle(Mathf.Round(number / devidedTo) * devidedTo);
+            return Mathf.Round(number / devidedTo) * devidedTo;
         }
     }
 }

@@ -53,7 +53,7 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
                 Transform transform = GetClosestWeapon(weapons);
                 // The arrow's angle is measured from the GameManager's player transform, while the
                 // nearest weapon is chosen from this object's position.
-                Quaternion rotation = GetRotationBetweenVectors(GameManager.instance.PlayerTransform.transform.position, transform.position);
+                Quaternion rotation = GetRotationBetweenVectors(GameManager.instance.PlayerTransform.position, transform.position);
                 _arrowImage.transform.rotation = rotation;
             }
             else

@@ -15,7 +15,7 @@ namespace GARSALIX.TerrifyingTrip2.WeaponSystem
         {
             foreach (Rigidbody2D rb in FindObjectsOfType<Rigidbody2D>())
             {
-                Vector2 offset = (Vector2)(rb.transform.position - transform.position);
+                Vector2 offset = rb.transform.position - transform.position;
                 rb.AddForce(offset * Power * Mathf.Max(0, Radius - offset.magnitude), ForceMode2D.Impulse);
             }
         }
