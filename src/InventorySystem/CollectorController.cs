@@ -50,10 +50,10 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
 
             if (weapons.Length != 0)
             {
-                Transform transform = GetClosestWeapon(weapons);
+                Transform closestWeaponTransform = GetClosestWeapon(weapons);
                 // The arrow's angle is measured from the GameManager's player transform, while the
                 // nearest weapon is chosen from this object's position.
-                Quaternion rotation = GetRotationBetweenVectors(GameManager.instance.PlayerTransform.position, transform.position);
+                Quaternion rotation = GetRotationBetweenVectors(GameManager.instance.PlayerTransform.position, closestWeaponTransform.position);
                 _arrowImage.transform.rotation = rotation;
             }
             else
@@ -71,7 +71,7 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
 
         private Transform GetClosestWeapon(Weapon[] weapons)
         {
-            Transform transform = null;
+            Transform closestWeaponTransform = null;
             float minDistance = Mathf.Infinity;
             // Distance is measured from this collector's own position.
             Vector3 playerPosition = gameObject.transform.position;
@@ -82,12 +82,12 @@ namespace GARSALIX.TerrifyingTrip2.InventorySystem
 
                 if (distance < minDistance)
                 {
-                    transform = weapon.transform;
+                    closestWeaponTransform = weapon.transform;
                     minDistance = distance;
                 }
             }
 
-            return transform;
+            return closestWeaponTransform;
         }
 
         private Quaternion GetRotationBetweenVectors(Vector3 fromPosition, Vector3 toPosition)
